@@ -99,6 +99,7 @@ public class UI_Ingame : MonoBehaviour
 			
 			Time.timeScale = 1;
 			PlayerPrefs.SetInt("WentHome", 1);
+			Application.LoadLevel("MiniGame2");
 		}
 		
 		if (Input.GetMouseButtonUp(0))
