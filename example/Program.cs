@@ -34,7 +34,7 @@ public class Player
 
 	public string Frame (string command)
 	{
-		string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string[] words = command.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		int N (int i) => int.Parse(words[i]);
 		Input.mouseUp = false;
 		Input.keyDown = KeyCode.None;
