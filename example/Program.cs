@@ -53,7 +53,15 @@ public class Player
 		foreach (MonoBehaviour b in behaviours) if (started.Add(b)) Call(b, "Start");
 		foreach (MonoBehaviour b in behaviours) if (b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
 		foreach (IEnumerator c in coroutines.ToList()) if (!c.MoveNext()) coroutines.Remove(c);
-		return Report();
+
+		string report = Report(), level = Application.levelToLoad;
+		Application.levelToLoad = null;
+		if (level == null) return report;
+		report += $"LoadLevel {level}\n";
+		ended = level != "MiniGame2";
+		if (ended) return report;
+		Load();
+		return report + Frame("");
 	}
 
 	string Report ()
@@ -69,14 +77,7 @@ public class Player
 		}
 		if (AudioSource.played.Count > 0) report.Append("  sounds: " + string.Join(", ", AudioSource.played) + "\n");
 		AudioSource.played.Clear();
-		string level = Application.levelToLoad;
-		Application.levelToLoad = null;
-		if (level == null) return report.ToString();
-		report.Append($"LoadLevel {level}\n");
-		ended = level != "MiniGame2";
-		if (ended) return report.ToString();
-		Load();
-		return report + Frame("");
+		return report.ToString();
 	}
 
 	string Path (Transform t) => t.parent == null ? t.gameObject.name : Path(t.parent) + "/" + t.gameObject.name;
