@@ -40,9 +40,6 @@ public class UI_Ingame : MonoBehaviour
 	private  int oldLifes;
 	private  int currentRecord;
 	private  bool recordBeaten;
-	
-	public  string temp;
-	public  int temp2;
 
 	public virtual  void  Awake ()
 	{
@@ -132,15 +129,14 @@ public class UI_Ingame : MonoBehaviour
 				{
 					if (PlayerPrefs.HasKey("TopScore")) currentRecord = PlayerPrefs.GetInt("TopScore");	
 					
-				temp = scoreUI.text;
-				temp2 = int.Parse(temp);
+				int score = int.Parse(scoreUI.text);
 				
-				if (temp2 > currentRecord)
+				if (score > currentRecord)
 				{
-					PlayerPrefs.SetInt("TopScore", temp2);	
+					PlayerPrefs.SetInt("TopScore", score);	
 					PlayerPrefs.Save();
 					
-					currentRecord = temp2;
+					currentRecord = score;
 				}
 				AdsObjectReset.SetActive(true);
 					
@@ -182,15 +178,14 @@ public class UI_Ingame : MonoBehaviour
 					
 					if (PlayerPrefs.HasKey("TopScore")) currentRecord = PlayerPrefs.GetInt("TopScore");	
 					
-					temp = scoreUI.text;
-					temp2 = int.Parse(temp);
+					int score = int.Parse(scoreUI.text);
 					
-					if (temp2 > currentRecord)
+					if (score > currentRecord)
 					{
-						PlayerPrefs.SetInt("TopScore", temp2);	
+						PlayerPrefs.SetInt("TopScore", score);	
 						PlayerPrefs.Save();
 						
-						currentRecord = temp2;
+						currentRecord = score;
 					}
 					PlayerPrefs.SetInt("WentHome", 1);
 					Application.LoadLevel("MiniGame2");					
