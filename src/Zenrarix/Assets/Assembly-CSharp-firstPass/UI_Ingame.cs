@@ -302,7 +302,7 @@ public class UI_Ingame : MonoBehaviour
 		
 		GO_ScoreValue_UI.text = newScore.ToString();
 		GO_TimeBonusValue_UI.text = (newTime*10).ToString();
-		GO_LifeBonusValue_UI.text = (newLifes).ToString();
+		GO_LifeBonusValue_UI.text = newLifes.ToString();
 		
 		if (newTime > 0)
 			GO_TotalScoreValue_UI.text = (newScore + (newTime * 10) + newLifes).ToString();

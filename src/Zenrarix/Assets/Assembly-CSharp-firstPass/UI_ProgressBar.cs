@@ -44,8 +44,8 @@ public class UI_ProgressBar : MonoBehaviour
 	        {			
 				currentValue = newValue;
 				
-				if (tiled) meshRenderer.material.mainTextureScale = (new Vector2(initialTextureScale.x * currentValue, meshRenderer.material.mainTextureScale.y));
-				else meshRenderer.material.mainTextureScale = (new Vector2(initialTextureScale.x, meshRenderer.material.mainTextureScale.y));
+				if (tiled) meshRenderer.material.mainTextureScale = new Vector2(initialTextureScale.x * currentValue, meshRenderer.material.mainTextureScale.y);
+				else meshRenderer.material.mainTextureScale = new Vector2(initialTextureScale.x, meshRenderer.material.mainTextureScale.y);
 												
 				transform.localScale = new Vector3(currentValue * initialScale.x, transform.localScale.y, transform.localScale.z);
 				transform.localPosition = new Vector3(initialPosition.x - initialScale.x / 2 + transform.localScale.x / 2, transform.localPosition.y, transform.localPosition.z);
